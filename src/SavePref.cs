@@ -17,7 +17,7 @@ public class SavePref : MonoBehaviour
     public static string habilidadeTrabalhada = "CLASSIFICAR_OBJETOS";
 
     private GameData requestBody;
-    private string apiUrl = "https://metrics.example/api/v1/metricas/save";
+    [SerializeField] private string apiUrl = "https://metrics.example/api/v1/metricas/save";
 
     /// <summary>
     /// The static instance is what the static members use to reach requestBody and apiUrl, so an

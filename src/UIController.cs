@@ -821,7 +821,7 @@ public class UIController : MonoBehaviour
         int cont = taskNames.Length;
         for (int i = 0; i < cont; i++)
         {
-            taskCompletedFill[i].slider.value = SavePref.GetPercOfConcludedLevels(GameController.selectedUser, taskQty[i], taskNames[i]);
+            taskCompletedFill[i].slider.value = (float)SavePref.GetPercOfConcludedLevels(GameController.selectedUser, taskQty[i], taskNames[i]);
         }
     }
 
