@@ -32,17 +32,21 @@ public static class Commands
     {
         switch (command)
         {
-            case "click": Click(rest); break;
+            case "click": Click(rest); return;
             case "type":
                 var typed = rest.Split(' ', 2);
-                Find(typed[0]).GetComponent<TMP_InputField>().text = typed.Length > 1 ? typed[1] : "";
-                break;
+                var field = Find(typed[0]).GetComponent<TMP_InputField>();
+                Host.Frame(() => field.text = typed.Length > 1 ? typed[1] : "");
+                return;
             case "set":
                 var set = rest.Split(' ', 2);
                 var target = Find(set[0]);
-                if (target.GetComponent<Toggle>()) target.GetComponent<Toggle>().isOn = bool.Parse(set[1]);
-                else target.GetComponent<TMP_Dropdown>().value = int.Parse(set[1]);
-                break;
+                Host.Frame(() =>
+                {
+                    if (target.GetComponent<Toggle>()) target.GetComponent<Toggle>().isOn = bool.Parse(set[1]);
+                    else target.GetComponent<TMP_Dropdown>().value = int.Parse(set[1]);
+                });
+                return;
             case "tap":
                 var at = Point(rest);
                 Host.Touches.Add(new Touch { phase = TouchPhase.Began, position = at });
@@ -79,28 +83,32 @@ public static class Commands
         Host.Frame();
     }
 
-    /// <summary>A button, toggle or dropdown event: calls the public method on the first active component of that type.</summary>
+    /// <summary>
+    /// A button, toggle or dropdown event: calls the public method on the first active component of
+    /// that type, or on the GameObject named, as a button wired to GameObject.SetActive does.
+    /// </summary>
     static void Click(string rest)
     {
         var parts = rest.Split(' ', 2);
-        var name = parts[0].Split('.');
-        var type = typeof(UIController).Assembly.GetTypes().First(t => t.Name == name[0]);
-        var component = UnityEngine.Object.FindObjectsOfType<Component>().FirstOrDefault(c => type.IsInstanceOfType(c));
-        if (!component)
-        {
-            Host.Output("no active " + name[0]);
-            return;
-        }
-        var method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).First(m => m.Name == name[1] && m.GetParameters().Length == (parts.Length > 1 ? 1 : 0));
+        int dot = parts[0].LastIndexOf('.');
+        string typeName = parts[0].Substring(0, dot), methodName = parts[0].Substring(dot + 1);
+        var type = typeof(UIController).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName);
+        object target = type == null ? Find(typeName)
+            : UnityEngine.Object.FindObjectsOfType<Component>().FirstOrDefault(c => type.IsInstanceOfType(c)) ?? throw new ArgumentException("no active " + typeName);
+        var method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+            .First(m => m.Name == methodName && m.GetParameters().Length == (parts.Length > 1 ? 1 : 0));
         var args = method.GetParameters().Select(p => Argument(p.ParameterType, parts[1])).ToArray();
-        try
+        Host.Frame(() =>
         {
-            method.Invoke(component, args);
-        }
-        catch (TargetInvocationException e)
-        {
-            Host.LogException(e.InnerException);
-        }
+            try
+            {
+                method.Invoke(target, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                Host.LogException(e.InnerException);
+            }
+        });
     }
 
     static object Argument(Type type, string text)

@@ -19,6 +19,7 @@ public static class Program
         }
         Scenes.RegisterAll();
         Host.LoadScene(scene);
+        Host.Frame();
         string line;
         while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
         {

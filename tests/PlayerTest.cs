@@ -37,7 +37,11 @@ public abstract class PlayerTest : IDisposable
         if (Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
     }
 
-    protected void Load(string scene = "MenuScene") => Host.LoadScene(scene);
+    protected void Load(string scene = "MenuScene")
+    {
+        Host.LoadScene(scene);
+        Host.Frame();
+    }
 
     protected void Run(params string[] commands)
     {

@@ -29,7 +29,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static double now;
         internal static float timeScale = 1f, deltaTime;
-        internal static Texture2D cursor;
+        public static Texture2D Cursor { get; internal set; }
 
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -105,8 +105,11 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> ActiveObjects() => Objects().Where(g => g.activeInHierarchy);
         static List<MonoBehaviour> Behaviours() => ActiveObjects().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
 
-        /// <summary>Runs one frame in Unity's order, then the frame's end: destroys, then a scene load.</summary>
-        public static void Frame()
+        /// <summary>
+        /// Runs one frame in Unity's order, then the frame's end: destroys, then a scene load. The
+        /// input action (a person's click or typing) runs where Unity handles input, after Start.
+        /// </summary>
+        public static void Frame(Action input = null)
         {
             frame++;
             deltaTime = FrameTime * timeScale;
@@ -123,6 +126,7 @@ namespace UnityEngine
                 foreach (var b in Behaviours()) if (b.started) Send(b, "FixedUpdate");
             }
             if (deltaTime > 0) Triggers();
+            input?.Invoke();
             MouseEvents();
             foreach (var b in Behaviours()) if (b.started && b.enabled && b.gameObject.activeInHierarchy) Send(b, "Update");
             foreach (var i in invokes.Where(i => i.at <= now + Epsilon).ToList())
