@@ -6,5 +6,6 @@ public static class Scenes
     public static void RegisterAll()
     {
         Host.Register("MenuScene", MenuScene.Build);
+        foreach (var name in new[] { "BlocoA_BootsAndShovels2", "BlocoA_Flowers2", "BlocoA_Animals2" }) Host.Register(name, DropOnBoxScene.Build);
     }
 }

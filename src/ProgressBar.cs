@@ -32,6 +32,7 @@ public class ProgressBar : MonoBehaviour
 
     public void AddProgress(int targetProgress)
     {
+        actualProgress += targetProgress;
     }
 
     public void SetProgress(float targetProgress)

@@ -20,6 +20,8 @@ public abstract class PlayerTest : IDisposable
         Host.Reset();
         Host.DataPath = DataDir;
         Host.Output = Output.Add;
+        // No metrics server listens here unless a test starts one: a level's post fails at once.
+        Environment.SetEnvironmentVariable("METRICS_URL", "http://127.0.0.1:9/api/v1/metricas/save");
         GameController.clickBackMenu = false;
         GameController.mouseCatchLearnConcluded = false;
         GameController.selectedUser = GameController.selectedGame = null;

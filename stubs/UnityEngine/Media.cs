@@ -15,7 +15,7 @@ namespace UnityEngine
     {
         private double playingUntil;
         public AudioClip clip { get; set; }
-        public bool playOnAwake { get; set; }
+        public bool playOnAwake { get; set; } = true;
         public bool isPlaying => playingUntil > Host.now;
 
         public void Play()
