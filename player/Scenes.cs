@@ -8,5 +8,7 @@ public static class Scenes
         Host.Register("MenuScene", MenuScene.Build);
         foreach (var name in new[] { "BlocoA_BootsAndShovels2", "BlocoA_Flowers2", "BlocoA_Animals2" }) Host.Register(name, DropOnBoxScene.Build);
         Host.Register("BlocoA_Sheeps", SheepScene.Build);
+        Host.Register("BlocoA_FeedingAnimals", DeliverItemScene.Build);
+        Host.Register("BlocoB_Tools", DeliverItemScene.Build);
     }
 }
