@@ -10,5 +10,6 @@ public static class Scenes
         Host.Register("BlocoA_Sheeps", SheepScene.Build);
         Host.Register("BlocoA_FeedingAnimals", DeliverItemScene.Build);
         Host.Register("BlocoB_Tools", DeliverItemScene.Build);
+        foreach (var name in new[] { "BlocoB_MouseGame", "BlocoB_ChickenGame", "BlocoB_SnakeGame" }) Host.Register(name, CatchScene.Build);
     }
 }

@@ -103,6 +103,18 @@ public class UIController : MonoBehaviour
     {
         // Cleared first so a later ordinary menu load starts from the title panel.
         GameController.clickBackMenu = false;
+        if (GameController.mouseCatchLearnConcluded)
+            StartCoroutine(CatchLearnConcluded());
+        if (L1GameController.FinishLevel)
+        {
+            UncheckAllPhases();
+            if (L1GameController.phase == "BootsAndShovels")
+                StartCoroutine(PhaseConcluded(bootsAndShovelsImage, animationBootsAndShovels));
+            if (L1GameController.phase == "Flowers")
+                StartCoroutine(PhaseConcluded(flowersImage, animationFlowers));
+            if (L1GameController.phase == "Animals")
+                StartCoroutine(PhaseConcluded(animalsImage, animationAnimals));
+        }
         L1GameController.FinishLevel = false;
         panelStart.gameObject.SetActive(false);
         // The OK button stays hidden here because the player is already chosen; it is only needed
