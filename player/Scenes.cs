@@ -11,5 +11,6 @@ public static class Scenes
         Host.Register("BlocoA_FeedingAnimals", DeliverItemScene.Build);
         Host.Register("BlocoB_Tools", DeliverItemScene.Build);
         foreach (var name in new[] { "BlocoB_MouseGame", "BlocoB_ChickenGame", "BlocoB_SnakeGame" }) Host.Register(name, CatchScene.Build);
+        foreach (var name in new[] { "BlocoA_BootsAndShovels", "BlocoA_Flowers", "BlocoA_Animals" }) Host.Register(name, L1Scene.Build);
     }
 }

@@ -199,6 +199,7 @@ public class DropOnBox : MonoBehaviour
         InGameInteraction.SetActive(true);
 
         AudioSource correctionAudio = SoundController.SelectAudioAccordingToAnswer(target.tag, objetoEsperado);
+        correctionAudio.Play();
 
         yield return new WaitForSeconds(correctionAudio.clip.length);
 

@@ -23,6 +23,7 @@ public class ItemsDragAndDrop : MonoBehaviour
     void Start()
     {
         startPosition = transform.position;
+        InitializeBlockAnimatons();
         
         cursor = transform.Find("Mao")?.gameObject;
 		if (!isTutorial)

@@ -102,6 +102,8 @@ public class L1UIController : MonoBehaviour
         alreadyFinished = true;
         // Elapsed time counts from StartTime, which this class never sets.
         gameController.TotalTime = Time.time - gameController.StartTime;
+        gameController.CoinsAmount = ScoreManager.amountCoins;
+        gameController.StarsAmount = 3 * ScoreManager.score / gameController.MaxDificultyValue;
 
         // Three-second pause so the last drop and its feedback finish before the end panel.
         yield return new WaitForSeconds(3f);

@@ -658,6 +658,7 @@ public class UIController : MonoBehaviour
     {
         L1GameController.phase = "BootsAndShovels";
         DropOnBoxLevel.difficulty = level;
+        L1GameController.difficulty = level;
         SceneManager.LoadScene("BlocoA_BootsAndShovels2");
         SceneManager.UnloadSceneAsync("MenuScene");
     }
@@ -666,6 +667,7 @@ public class UIController : MonoBehaviour
     {
         L1GameController.phase = "Flowers";
         DropOnBoxLevel.difficulty = level;
+        L1GameController.difficulty = level;
         SceneManager.LoadScene("BlocoA_Flowers2");
         SceneManager.UnloadSceneAsync("MenuScene");
     }
@@ -674,6 +676,7 @@ public class UIController : MonoBehaviour
     {
         L1GameController.phase = "Animals";
         DropOnBoxLevel.difficulty = level;
+        L1GameController.difficulty = level;
         SceneManager.LoadScene("BlocoA_Animals2");
         SceneManager.UnloadSceneAsync("MenuScene");
     }
