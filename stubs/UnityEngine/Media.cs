@@ -50,7 +50,6 @@ namespace UnityEngine
     public class SpriteRenderer : Component
     {
         public Sprite sprite { get; set; }
-        public bool enabled { get; set; } = true;
 
         // The sprite's size times the object's scale.
         public Bounds bounds => new Bounds
