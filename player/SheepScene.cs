@@ -18,7 +18,7 @@ public static class SheepScene
         var sprites = new[] { Host.MakeSprite(Tags[0], 1, 1), Host.MakeSprite(Tags[1], 1, 1), Host.MakeSprite(Tags[2], 1, 1) };
         var prefab = Host.Prefab(Sheep("sheepPrefab", 0, 0, "Untagged", null));
         var hands = Obj("tutorialHands");
-        Sheep("tutorialSheep[0]", -2, 0, Tags[0], sprites[0]).GetComponent<Sheep>().tutorialMao = Obj("tutorialMao", hands);
+        Sheep("tutorialSheep[0]", -2, 0, Tags[0], sprites[0]).GetComponent<Sheep>().Set("tutorialMao", Obj("tutorialMao", hands));
         Sheep("tutorialSheep[1]", 2, 0, Tags[0], sprites[0]);
         Obj("SheepLevel").Add<SheepLevel>("sheepPrefab", prefab, "tutorialHands", hands, "sheepTags", Tags, "sheepSprites", sprites,
             "spawnXmin", -8f, "spawnXmax", 8f, "spawnYmin", -4f, "spawnYmax", 4f,
