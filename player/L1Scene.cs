@@ -62,7 +62,7 @@ public static class L1Scene
         var finish = Obj("panelFinishLevel", null, false);
         var stars = new[] { Obj("stars[0]", finish), Obj("stars[1]", finish), Obj("stars[2]", finish) };
         foreach (var star in stars) star.Add<Image>();
-        finish.Add<L1StarsController>("stars", stars, "starEmpty", Host.MakeSprite("starEmpty", 1, 1), "starFull", Host.MakeSprite("starFull", 1, 1));
+        finish.Add<L1StarsController>("stars", stars, "starEmpty", Sprite("starEmpty"), "starFull", Sprite("starFull"));
         Obj("L1UIController").Add<L1UIController>("panelFinishLevel", finish, "panelGameUI", game, "panelPauseMenu", Obj("panelPauseMenu", null, false),
             "ItemsD1", itemsD1, "ItemsD2", levels[1], "ItemsD3", levels[2],
             "panelTutorialD1", tutorials[0], "panelTutorialD2", tutorials[1], "panelTutorialD3", tutorials[2],

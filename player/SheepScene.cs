@@ -15,7 +15,7 @@ public static class SheepScene
         Basics();
         Sounds("ovelhasIguais[2]", "ovelhasDiferentes", "destaqueOvelhas", "finishTutorialAudioSource");
         Hud();
-        var sprites = new[] { Host.MakeSprite(Tags[0], 1, 1), Host.MakeSprite(Tags[1], 1, 1), Host.MakeSprite(Tags[2], 1, 1) };
+        var sprites = new[] { Sprite(Tags[0]), Sprite(Tags[1]), Sprite(Tags[2]) };
         var prefab = Host.Prefab(Sheep("sheepPrefab", 0, 0, "Untagged", null));
         var hands = Obj("tutorialHands");
         Sheep("tutorialSheep[0]", -2, 0, Tags[0], sprites[0]).GetComponent<Sheep>().Set("tutorialMao", Obj("tutorialMao", hands));

@@ -49,14 +49,10 @@ namespace UnityEngine
         public static void Reset()
         {
             roots.Clear();
-            routines.Clear();
-            invokes.Clear();
-            destroys.Clear();
-            overlaps.Clear();
+            ForgetScene();
             Touches.Clear();
             pendingScene = null;
             MouseButton = wasMouseButton = QuitRequested = false;
-            mouseTarget = null;
             now = fixedTime = 0;
             timeScale = 1f;
             SceneName = "";
@@ -67,11 +63,7 @@ namespace UnityEngine
         {
             foreach (var root in roots.ToList()) Destroy(root, 0f);
             EndOfFrame();
-            routines.Clear();
-            invokes.Clear();
-            destroys.Clear();
-            overlaps.Clear();
-            mouseTarget = null;
+            ForgetScene();
             SceneName = sceneName;
             Output("== " + sceneName);
             loading = true;
@@ -84,6 +76,17 @@ namespace UnityEngine
                 loading = false;
             }
             foreach (var root in roots.ToList()) Activated(root);
+        }
+
+        // What belonged to the objects of the scene that is gone: coroutines, invokes, timed
+        // destroys, overlaps and the object under the mouse.
+        static void ForgetScene()
+        {
+            routines.Clear();
+            invokes.Clear();
+            destroys.Clear();
+            overlaps.Clear();
+            mouseTarget = null;
         }
 
         internal static void RequestScene(string sceneName) => pendingScene = sceneName;
