@@ -21,7 +21,7 @@ public static class CatchScene
         Obj("MouseSpawner").Add<MouseSpawner>("nextSpawnTime", 0f, "spawnTimeGap", 10f, "pauseTime", 0f, "spawnMax", 3, "enemies", enemies,
             "tutorialEnemy", Enemy("tutorialEnemy", 0, -3, "EnemyTutorial", true),
             "TuturialTestEnemy1", Enemy("TuturialTestEnemy1", -3, -3, "EnemyTutorial1", false),
-            "TuturialTestEnemy2", Enemy("TuturialTestEnemy2", 3, -3, "EnemyTutorial2", false));
+            "TuturialTestEnemy2", Enemy("TuturialTestEnemy2", 3, -3, "Untagged", false));
         Obj("TapDetector").Add<TapDetector>();
 
         var ui = Obj("UIController").Add<UIController>("activeDeactiveButtonText", Text("activeDeactiveButtonText", null), "logButtons", new GameObject[0],

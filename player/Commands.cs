@@ -137,9 +137,13 @@ public static class Commands
         return Find(text).transform.position;
     }
 
-    /// <summary>Prints the loaded scene's active objects, indented by depth, with what each shows.</summary>
+    /// <summary>
+    /// Prints the cursor, then the loaded scene's active objects, indented by depth, with what each
+    /// shows; a field, dropdown or toggle that can't be used is marked locked.
+    /// </summary>
     static void Show()
     {
+        Host.Output("cursor: " + (Host.Cursor ? Host.Cursor.name : "default"));
         foreach (var root in Host.Objects().Where(g => !g.transform.parent)) Show(root, 0);
     }
 
@@ -153,6 +157,8 @@ public static class Commands
         if (go.GetComponent<Toggle>()) line += $" isOn={go.GetComponent<Toggle>().isOn}";
         var dropdown = go.GetComponent<TMP_Dropdown>();
         if (dropdown) line += $" dropdown={dropdown.value} [{string.Join(", ", dropdown.options.Select(o => o.text))}]";
+        var selectable = go.GetComponent<Selectable>();
+        if (selectable && (!selectable.interactable || !selectable.enabled)) line += " locked";
         var image = go.GetComponent<Image>();
         if (image) line += $" fill={image.fillAmount:0.##}" + (image.sprite ? " sprite=" + image.sprite.name : "");
         var scale = go.transform.localScale;

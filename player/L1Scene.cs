@@ -93,7 +93,7 @@ public static class L1Scene
     static GameObject Item(GameObject parent, string name, float x, float y, string tag, GameObject[] boxes, bool tutorial)
     {
         var item = At(name, parent, x, y, tag);
-        Obj("Mao", item).Add<Animator>();
+        Obj("Mao", item, false).Add<Animator>();
         item.Add<Item>();
         item.Add<Animator>();
         if (tag.StartsWith("Item1")) item.Add<CapsuleCollider2D>();

@@ -204,8 +204,13 @@ public class DeliverItemLevel : MonoBehaviour
 			{
 				SoundController.playWrongAnswerAudio();
 				// A wrong drop also uses up a request, so errors shorten the session and lower the
-				// final percentage.
+				// final percentage; the last one ends the level as the last right one does.
 				instance.numberRequests--;
+				if(instance.numberRequests == 0)
+				{
+					askedTag = 0;
+					StartCoroutine(endLevel());
+				}
 			}
 			else // Está no tutorial
 			{

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Once pressed, the object follows the pointer every frame; nothing shown sets drag back to false.
+/// Once pressed, the object follows the pointer every frame, until DropTrigger sets drag back to
+/// false on its target.
 /// </summary>
 public class Drag : MonoBehaviour
 {

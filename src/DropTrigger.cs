@@ -10,8 +10,8 @@ public class DropTrigger : MonoBehaviour
     }
 
     /// <summary>
-    /// On a CircleTarget hit, sets circleHit and translates this object by the world offset to the
-    /// target.
+    /// On a CircleTarget hit, sets circleHit, translates this object by the world offset to the
+    /// target and ends its drag, so it stays there.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D target)
     {
@@ -22,6 +22,7 @@ public class DropTrigger : MonoBehaviour
             Vector2 distance =
                 target.gameObject.transform.position - transform.position;
             transform.Translate(distance);
+            if (GetComponent<Drag>()) GetComponent<Drag>().drag = false;
         }
     }
 }

@@ -88,7 +88,7 @@ public class L1UIController : MonoBehaviour
 
         // In level 1, when the second-type items are all gone, the next groups of items are shown;
         // this repeats each frame, with no effect after the first time.
-        if(L1GameController.difficulty == 1 && GameObject.FindGameObjectsWithTag("Item2Target").Length == 0)
+        if(L1GameController.difficulty == 1 && panelGameUI.activeSelf && GameObject.FindGameObjectsWithTag("Item2Target").Length == 0)
         {
             // Activating the new Bottom Items
             this.ItemsD1.transform.Find("Itens2Moveis2").gameObject.SetActive(true);
@@ -129,12 +129,14 @@ public class L1UIController : MonoBehaviour
         panelToResume = panelActiveBeforePause;
         panelActiveBeforePause.SetActive(false);
         panelPauseMenu.SetActive(true);
+        gameController.enabled = false;
     }
 
     public void ButtonResumeGame()
     {
         panelPauseMenu.gameObject.SetActive(false);
         panelToResume.gameObject.SetActive(true);
+        gameController.enabled = true;
     }
 
     public void ButtonMainMenu()

@@ -144,13 +144,10 @@ public class SavePref : MonoBehaviour
     /// </summary>
     public static void SaveUserGameData(string userName, string phase, int difficulty, int qtdCorrectAnswers, int qtdWrongAnswers, int progress, int coinsAmount, float totalTime) {
 
-        // The match counter is per phase, while the "Partida" phase name and level keys below
-        // carry no phase. Matches in different phases with the same number therefore overwrite
-        // each other's phase and level entries.
         int qtdMatches = PlayerPrefs.GetInt("Players." + phase + ".Qty." + userName);
         qtdMatches++;
         PlayerPrefs.SetInt("Players." + phase + ".Qty." + userName, qtdMatches);
-        PlayerPrefs.SetString("Players.Phase." + userName + ".Partida." + qtdMatches, phase);
+        PlayerPrefs.SetString("Players.Phase." + userName + "." + phase + ".Partida." + qtdMatches, phase);
         // Coins are overwritten with the running total passed in, not added to the stored value.
         PlayerPrefs.SetInt("Players.CoinsAmount." + userName, coinsAmount);
         PlayerPrefs.SetInt("Players.PhaseProgress." + userName + "." + phase + ".Level" + difficulty + ".Partida" + qtdMatches, progress);
@@ -198,7 +195,7 @@ public class SavePref : MonoBehaviour
         string userReport = "";
         for (int i = 1; i <= qtdUserMatches; i++) {
             userReport += "PARTIDA [" + i + "]";
-            string phase = PlayerPrefs.GetString("Players.Phase." + userName + ".Partida." + i);
+            string phase = PlayerPrefs.GetString("Players.Phase." + userName + "." + GameController.selectedGame + ".Partida." + i);
             int level = PlayerPrefs.GetInt("Players." + phase + "Level." + userName + i);
             int correctAnswers = PlayerPrefs.GetInt("Players.CorrectAnswers." + userName + "." + phase + ".Level" + level + ".Partida" + i);
             int wrongAnswers = PlayerPrefs.GetInt("Players.WrongAnswers." + userName + "." + phase + ".Level" + level + ".Partida" + i);

@@ -48,6 +48,7 @@ public class SheepLevel : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        Timer.startTimer();
         StartCoroutine(this.startTutorial());
     }
 
@@ -77,8 +78,6 @@ public class SheepLevel : MonoBehaviour
                 }
             }
         }
-        // This runs every frame, so the timer is restarted even after endLevel has stopped it.
-        Timer.startTimer();
     }
     IEnumerator endLevel() {
         Timer.stopTimer();

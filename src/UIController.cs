@@ -361,6 +361,7 @@ public class UIController : MonoBehaviour
                     // Coins start at zero under a key built from the name, so two players with the
                     // same name share one key.
                     PlayerPrefs.SetInt("Players.CoinsAmount." + name, 0);
+                    ScoreManager.amountCoins = 0;
                     soundController.PlayIntroAudio();
                     // The OK button appears only after the intro clip finishes, so the child hears
                     // it through.
@@ -723,6 +724,8 @@ public class UIController : MonoBehaviour
         GameController.clickBackMenu = true;
         // Unpaused before leaving so the next level does not start paused.
         gameController.isPaused = false;
+        Timer.stopTimer();
+        Timer.resetTimer();
         SceneManager.LoadScene("MenuScene");
     }
     public void ButtonResume()

@@ -48,8 +48,9 @@ public class CatchTests : PlayerTest
     [Fact]
     public void TargetsComeEveryGapOfTheLevelAndAnUntappedLevelStillEnds()
     {
-        StartLevel("Snake", 3);
-        Run("tap tutorialEnemy", "wait 2.2");
+        StartLevel("Mouse", 3);
+        Run("tap tutorialEnemy", "wait 3", "click UIController.ButtonPause", "click UIController.ButtonBackToMenuScene", "wait 0.1",
+            "click UIController.ButtonCatchSnake", "click UIController.ButtonCatchSnakeLevel3", "wait 0.02", "tap tutorialEnemy", "wait 2.2");
         var first = Target;
         Run("wait 1.5");
         Assert.Equal(first, Target);
@@ -58,6 +59,7 @@ public class CatchTests : PlayerTest
         Run("wait 3.4");
         Assert.True(Shown("finishGamePanel"));
         Assert.Equal(0, PlayerPrefs.GetInt("Players.PhaseProgress.Ana.CatchSnake.Level3.Partida1"));
+        Assert.InRange(PlayerPrefs.GetFloat("Players.TimeOnPhase.Ana.CatchSnake.D3.Partida1"), 7f, 7.4f);
     }
 
     [Fact]
@@ -65,7 +67,11 @@ public class CatchTests : PlayerTest
     {
         StartLevel("Chicken", 4);
         Assert.False(Shown("tutorialEnemy"));
-        Run("wait 6.1", "tap TuturialTestEnemy1", "wait 2.2");
+        Run("wait 6.1", "tap TuturialTestEnemy2", "wait 2.2");
+        Assert.DoesNotContain("♪ finishTutorialB1Audio", Output);
+        Run("tap TuturialTestEnemy1", "wait 2.2");
+        Assert.False(Shown("TuturialTestEnemy1"));
+        Assert.False(Shown("TuturialTestEnemy2"));
         var shown = new[] { "enemies[0]", "enemies[1]", "enemies[2]" }.Where(Shown).ToArray();
         Assert.Equal(2, shown.Length);
         var target = shown.Single(e => Obj(e).tag == MouseSpawner.targetTag);
@@ -124,9 +130,10 @@ public class CatchTests : PlayerTest
     public void DraggingTheCircleOntoItsTargetSnapsItThere()
     {
         Load("BlocoB_MouseGame");
-        Run("drag DropTrigger 6.5,4.2");
+        Run("drag DropTrigger 6.6,4.2", "wait 0.1");
         Assert.True(Object.FindObjectOfType<GameController>().circleHit);
         Assert.Contains("hit", Output);
+        Assert.Equal(new Vector3(7, 4, 0), Obj("DropTrigger").transform.position);
     }
 
     [Fact]

@@ -58,19 +58,19 @@ public class DeliverItemTests : PlayerTest
     }
 
     [Fact]
-    public void AWrongDeliveryHidesTheItemCountsAnErrorAndUsesUpARequest()
+    public void AWrongDeliveryHidesTheItemCountsAnErrorAndUsesUpARequestTheLastOneEndingTheLevel()
     {
         StartLevel("PanelSelectLevelFeedingAnimals", "ButtonFeedingAnimals", 1);
         Run("drag Vegetable DeliverItemLevel", "wait 3.6");
-        for (int request = 1; request <= 4; request++)
+        for (int request = 1; request <= 2; request++)
         {
+            Run($"drag {Asked} DeliverItemLevel", "wait 2.6");
             var wrong = Level.askedTag == 1 ? "Fish" : "Meat";
             Run($"drag {wrong} DeliverItemLevel");
             Assert.False(Shown(wrong));
             Assert.Contains(Output, line => line.StartsWith("♪ wrongAnswerAudio"));
-            Run($"drag {Asked} DeliverItemLevel", "wait 2.6");
-            if (request == 2) break;
         }
+        Run("wait 2.6");
         Assert.Equal(2, ScoreManager.erros);
         Assert.Equal(2, ScoreManager.score);
         Assert.True(Shown("endPanel"));

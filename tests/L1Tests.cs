@@ -93,24 +93,29 @@ public class L1Tests : PlayerTest
     }
 
     [Fact]
-    public void PauseResumesThePanelThatWasOpenAndTheMenuTicksThePhase()
+    public void APausedGameDoesNotEndUntilResumedAndTheMenuTicksThePhase()
     {
-        StartLevel("PanelSelectLevelBAS", "ButtonBootsAndShovels", "BlocoA_BootsAndShovels", 1);
-        Run("click L1UIController.ButtonPauseGame panelTutorialD1");
+        StartLevel("PanelSelectLevelFlowers", "ButtonFlowers", "BlocoA_Flowers", 2);
+        Run("wait 1.7", "drag Item2 BoxItem2", "wait 0.2", "drag Item1 BoxItem1", "wait 3.2", "drag Item1_0 BoxItem1",
+            "click L1UIController.ButtonPauseGame panelGameUI", "wait 3.5");
         Assert.True(Shown("panelPauseMenu"));
-        Assert.False(Shown("panelTutorialD1"));
+        Assert.False(Shown("panelFinishLevel"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Players.Flowers2.Ana"));
         Run("click L1UIController.ButtonResumeGame");
-        Assert.True(Shown("panelTutorialD1"));
-        Assert.False(Shown("panelPauseMenu"));
+        Assert.True(Shown("panelGameUI"));
+        Run("drag Item1_1 BoxItem1", "drag Item1_2 BoxItem1", "drag Item2_0 BoxItem2", "drag Item2_1 BoxItem2", "wait 3.5");
+        Assert.False(Shown("panelFinishLevel"));
+        Run("drag Item2_2 BoxItem2", "wait 3.1");
+        Assert.True(Shown("panelFinishLevel"));
+        Assert.Equal(new[] { "starFull", "starFull", "starFull" }, new[] { Star(0), Star(1), Star(2) });
 
-        L1GameController.FinishLevel = true;
-        Run("click L1UIController.ButtonMainMenu", "wait 0.1");
+        Run("wait 1.6", "click L1UIController.ButtonMainMenu", "wait 0.1");
         Assert.True(Shown("panelSelectTask"));
-        Assert.True(Shown("animationBootsAndShovels"));
-        Assert.False(Shown("flowersImage"));
+        Assert.True(Shown("animationFlowers"));
+        Assert.False(Shown("bootsAndShovelsImage"));
         Run("wait 1");
-        Assert.True(Shown("bootsAndShovelsImage"));
-        Assert.False(Shown("animationBootsAndShovels"));
+        Assert.True(Shown("flowersImage"));
+        Assert.False(Shown("animationFlowers"));
         Assert.False(L1GameController.FinishLevel);
     }
 }

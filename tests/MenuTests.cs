@@ -21,8 +21,11 @@ public class MenuTests : PlayerTest
     [Fact]
     public void RegisteringAPlayerStopsOnEachEmptyStepThenSavesAndShowsTheTasks()
     {
+        SavePref.SaveUser("Bia", "", "", -1, 0, "", 8, "Olinda");
+        PlayerPrefs.SetInt("Players.CoinsAmount.Bia", 35);
         Load();
-        Run("click UIController.ButtonBegin", "click UIController.ButtonNewPlayer", "click UIController.checkNewPlayerNameInput");
+        Run("click UIController.ButtonBegin", "click UIController.ButtonSelectPlayer", "click UIController.ButtonBeginSelectPlayer",
+            "click UIController.ButtonBackNewPlayer", "click UIController.ButtonNewPlayer", "click UIController.checkNewPlayerNameInput");
         Assert.Contains("♪ erroCadastroJogador[0]", Output);
         Assert.True(Shown("panelNewPlayerName"));
         Run("type panelNewPlayerName Ana", "click UIController.checkNewPlayerNameInput", "click UIController.checkNewPlayerParents");
@@ -35,10 +38,11 @@ public class MenuTests : PlayerTest
         Assert.True(Shown("panelNewPlayerInfo"));
 
         Run("type ageInput 7", "click UIController.ButtonSaveNewPlayer");
-        Assert.Equal(new[] { "Ana" }, SavePref.GetUser());
+        Assert.Equal(new[] { "Bia", "Ana" }, SavePref.GetUser());
         Assert.Equal("Ana", GameController.selectedUser);
         Assert.Equal(0, SavePref.GetUserCoinsAmount("Ana"));
-        Assert.Equal("Maria", PlayerPrefs.GetString("Players.Parent10"));
+        Assert.Equal(0, ScoreManager.amountCoins);
+        Assert.Equal("Maria", PlayerPrefs.GetString("Players.Parent11"));
         Assert.False(Shown("panelIntro/ButtonOk"));
         Run("wait 2.1");
         Assert.True(Shown("panelIntro/ButtonOk"));
@@ -135,18 +139,16 @@ public class MenuTests : PlayerTest
     [Fact]
     public void TheReportShowsAndWritesTheSelectedPlayersMatches()
     {
-        Load();
-        new GameObject("SavePref").AddComponent<SavePref>();
         GameController.selectedUser = "Ana";
-        GameController.selectedGame = "Animals";
-        SavePref.SaveUserGameData("Ana", "Animals", 2, 5, 1, 83, 25, 40.5f);
-        Run("click UIController.OpenBlockInfo");
+        Load();
+        PlayAnUntappedSnakeLevel();
+        Run("click UIController.ButtonBackToMenuScene", "wait 0.1", "click UIController.OpenBlockInfo");
         Assert.True(Shown("panelBlockInfo"));
         var report = Get<TMP_Text>("dataText").text;
         Assert.Contains("PARTIDA [1]", report);
-        Assert.Contains("Nível: 2", report);
-        Assert.Contains("Quantidade total de erros: 1", report);
-        Assert.Contains("PARTIDA [1]", File.ReadAllText(Path.Combine(DataDir, "AnaAnimalsLog.txt")));
+        Assert.Contains("Fase: CatchSnake", report);
+        Assert.Contains("Nível: 3", report);
+        Assert.Contains("Nível: 3", File.ReadAllText(Path.Combine(DataDir, "AnaCatchSnakeLog.txt")));
         Run("click UIController.CloseBlockInfo");
         Assert.False(Shown("panelBlockInfo"));
     }
@@ -221,7 +223,7 @@ public class MenuTests : PlayerTest
     }
 
     [Fact]
-    public void SavePrefKeepsListsTheBestScoreAndTheShareOfConcludedLevels()
+    public void SavePrefKeepsListsAndTheShareOfConcludedLevels()
     {
         Assert.Empty(SavePref.GetUser());
         SavePref.SaveUser("Ana", "", "", -1, 0, "", 7, "Recife");
@@ -232,11 +234,6 @@ public class MenuTests : PlayerTest
         SavePref.SaveTherapist("Lia", "8888", "lia@example.org");
         Assert.Equal(new[] { "Rui", "Lia" }, SavePref.GetTherapists());
 
-        Assert.Equal(-1, SavePref.GetUserMouseGameScore("Ana"));
-        SavePref.SaveUserMouseGameScore("Ana", 4);
-        SavePref.SaveUserMouseGameScore("Ana", 2);
-        Assert.Equal(4, SavePref.GetUserMouseGameScore("Ana"));
-
         GameController.selectedGame = "CatchMouse";
         SavePref.SetGameConcluded("Ana", 2);
         SavePref.SetGameConcluded("Ana", 4);
@@ -245,7 +242,7 @@ public class MenuTests : PlayerTest
     }
 
     [Fact]
-    public void TheReportHasALineGroupForEachSavedMatchAndKeepsTheLongestTime()
+    public void EachGamesReportHasALineGroupForEachOfItsMatchesAndKeepsTheLongestTime()
     {
         Load();
         new GameObject("SavePref").AddComponent<SavePref>();
@@ -253,11 +250,19 @@ public class MenuTests : PlayerTest
         Assert.Equal("", SavePref.GetUserGameData("Ana"));
         SavePref.SaveUserGameData("Ana", "Sheeps", 1, 4, 0, 100, 20, 30f);
         SavePref.SaveUserGameData("Ana", "Sheeps", 3, 6, 2, 66, 50, 20f);
+        SavePref.SaveUserGameData("Ana", "Flowers", 2, 3, 1, 50, 65, 10f);
         var report = SavePref.GetUserGameData("Ana");
         Assert.Contains("PARTIDA [2]", report);
+        Assert.Contains("Fase: Sheeps\n  Nível: 1", report);
+        Assert.DoesNotContain("Flowers", report);
         Assert.Contains("Porcentagem concluída na atividade: 66%", report);
         Assert.Contains("Tempo para terminar a atividade: 20", report);
         Assert.Contains("Maior tempo gasto para terminar a atividade: 30", report);
-        Assert.Equal(50, SavePref.GetUserCoinsAmount("Ana"));
+        Assert.Equal(65, SavePref.GetUserCoinsAmount("Ana"));
+        GameController.selectedGame = "Flowers";
+        report = SavePref.GetUserGameData("Ana");
+        Assert.DoesNotContain("PARTIDA [2]", report);
+        Assert.Contains("Fase: Flowers\n  Nível: 2", report);
+        Assert.DoesNotContain("Sheeps", File.ReadAllText(Path.Combine(DataDir, "AnaFlowersLog.txt")));
     }
 }

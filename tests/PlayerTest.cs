@@ -50,6 +50,13 @@ public abstract class PlayerTest : IDisposable
         foreach (var command in commands) Commands.Run(command);
     }
 
+    /// <summary>From the task panel, Ana's snake level 3 played to its end with no tap; returns the time it saved.</summary>
+    protected float PlayAnUntappedSnakeLevel()
+    {
+        Run("click UIController.ButtonCatchSnake", "click UIController.ButtonCatchSnakeLevel3", "wait 0.02", "tap tutorialEnemy", "wait 7.5");
+        return PlayerPrefs.GetFloat("Players.TimeOnPhase.Ana.CatchSnake.D3.Partida1");
+    }
+
     protected static GameObject Obj(string path) => Commands.Find(path);
     protected static bool Shown(string path) => Commands.Find(path).activeInHierarchy;
     protected static T Get<T>(string path) => Commands.Find(path).GetComponent<T>();

@@ -34,6 +34,8 @@ public class SheepTests : PlayerTest
         Assert.Equal(100, PlayerPrefs.GetInt("Players.PhaseProgress.Ana.Sheeps.Level1.Partida1"));
         Run("wait 5");
         Assert.True(Shown("endPanel"));
+        Run("click EndGamePanel.BackToMainMenu", "wait 2");
+        Assert.InRange(PlayAnUntappedSnakeLevel(), 7f, 7.4f);
     }
 
     [Fact]

@@ -10,9 +10,11 @@ namespace UnityEngine.UI
         public bool interactable { get; set; } = true;
     }
 
+    /// <summary>Keeps its value between minValue and maxValue as Unity's does: 0 and 1, as nothing sets them.</summary>
     public class Slider : Selectable
     {
-        public float value { get; set; }
+        float current;
+        public float value { get => current; set => current = Mathf.Clamp01(value); }
     }
 
     public class Toggle : Selectable
