@@ -54,7 +54,7 @@ public static class MenuScene
         Obj("noParentsToggle", parents).Add<Toggle>();
         ui.Set("panelNewPlayerParents", parents)
             .Set("parent1Input", Obj("parent1Input", parents).Add<TMP_InputField>())
-            .Set("parent2Input", Obj("parent2Input", parents).Add<TMP_InputField>("interactable", false));
+            .Set("parent2Input", Obj("parent2Input", parents).Add<TMP_InputField>("enabled", false));
 
         var therapist = Obj("panelNewPlayerTherapist", null, false);
         therapist.Add<TMP_Dropdown>();

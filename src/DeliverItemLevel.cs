@@ -164,7 +164,7 @@ public class DeliverItemLevel : MonoBehaviour
 								hideLevel2Objects();
 							}
 						}
-						StartCoroutine(playTutorialStep(askedTag - 1));
+						StartCoroutine(playTutorialStep(askedTag));
 					}
 					else
 					{

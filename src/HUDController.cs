@@ -91,9 +91,8 @@ public class HUDController : MonoBehaviour
 		// Mostrar o endpanel
 		instance.endPanel.SetActive(true);
         instance.textLevel.text = difficulty.ToString();
-        // Copies the counter text as shown now, which may still be below the target if it was
-        // mid-animation.
-        instance.endPanelCoinText.text = instance.coinUIText.text;
+        // Shows the counter's target, which the text may not have reached yet mid-animation.
+        instance.endPanelCoinText.text = instance.newCoinAmount.ToString();
 	}
 
 	public void pauseGame()

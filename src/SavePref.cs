@@ -153,9 +153,7 @@ public class SavePref : MonoBehaviour
         PlayerPrefs.SetInt("Players.PhaseProgress." + userName + "." + phase + ".Level" + difficulty + ".Partida" + qtdMatches, progress);
         PlayerPrefs.SetInt("Players.CorrectAnswers." + userName + "." + phase + ".Level" + difficulty + ".Partida" + qtdMatches, qtdCorrectAnswers);
         PlayerPrefs.SetInt("Players.WrongAnswers." + userName + "." + phase + ".Level" + difficulty + ".Partida" + qtdMatches, qtdWrongAnswers);
-        // The key has no separator between the user name and the match number. For example, user
-        // "Ana1" match 2 and user "Ana" match 12 both produce "...Ana12".
-        PlayerPrefs.SetInt("Players." + phase + "Level." + userName + qtdMatches, difficulty);
+        PlayerPrefs.SetInt("Players." + phase + "Level." + userName + "." + qtdMatches, difficulty);
 
         // Keeps the longest time per phase and difficulty. Because SetInitialUserData seeds 0, any
         // positive time replaces it.
@@ -196,7 +194,7 @@ public class SavePref : MonoBehaviour
         for (int i = 1; i <= qtdUserMatches; i++) {
             userReport += "PARTIDA [" + i + "]";
             string phase = PlayerPrefs.GetString("Players.Phase." + userName + "." + GameController.selectedGame + ".Partida." + i);
-            int level = PlayerPrefs.GetInt("Players." + phase + "Level." + userName + i);
+            int level = PlayerPrefs.GetInt("Players." + phase + "Level." + userName + "." + i);
             int correctAnswers = PlayerPrefs.GetInt("Players.CorrectAnswers." + userName + "." + phase + ".Level" + level + ".Partida" + i);
             int wrongAnswers = PlayerPrefs.GetInt("Players.WrongAnswers." + userName + "." + phase + ".Level" + level + ".Partida" + i);
 
@@ -222,7 +220,7 @@ public class SavePref : MonoBehaviour
     public static void WriteReportsFile(string report, string userName) {
         StreamWriter stream;
         using (stream = new StreamWriter(System.IO.Path.Combine(Application.persistentDataPath, userName + GameController.selectedGame + "Log.txt"))) {
-            stream.WriteLine(report, true);
+            stream.WriteLine(report);
             stream.Close();
         }
     }

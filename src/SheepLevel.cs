@@ -128,15 +128,17 @@ public class SheepLevel : MonoBehaviour
         GameObject[] allSheeps = GameObject.FindGameObjectsWithTag(selectedSheep.gameObject.tag);
         // Index 1 is read only when index 0 is the selected sheep, so a single sheep with that tag
         // would throw here.
-        GameObject sheep = allSheeps[0] == selectedSheep.gameObject ? allSheeps[1] : allSheeps[0];
+        Sheep sheep = (allSheeps[0] == selectedSheep.gameObject ? allSheeps[1] : allSheeps[0]).GetComponent<Sheep>();
+        // Kept apart from selectedSheep, which a press during the audio clears or destroys.
+        Sheep selected = selectedSheep;
         selectedSheep.bSelected = false;
         yield return new WaitForSeconds(audioTime+1f);
-        selectedSheep.bSelected = true;
-        sheep.GetComponent<Sheep>().bSelected = true;
+        selected.bSelected = true;
+        sheep.bSelected = true;
         audioTime = SoundController.PlayDestaqueOvelhasAudio();
         yield return new WaitForSeconds(audioTime);
-        selectedSheep.bSelected = false;
-        sheep.GetComponent<Sheep>().bSelected = false;
+        selected.bSelected = false;
+        sheep.bSelected = false;
         SheepLevel.selectedSheep = null;
     }
 

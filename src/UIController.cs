@@ -189,7 +189,7 @@ public class UIController : MonoBehaviour
 
     /// <summary>
     /// Options are added directly to the list, so value stays at whatever it was; with no saved
-    /// users the list is empty and ButtonBeginSelectPlayer would index an empty list.
+    /// users the list is empty and ButtonBeginSelectPlayer does nothing.
     /// </summary>
     void loadUserDropdownData()
     {
@@ -392,6 +392,10 @@ public class UIController : MonoBehaviour
     public void ButtonBeginSelectPlayer()
     {
         TMP_Dropdown dropdown = panelSelectPlayer.GetComponentInChildren<TMP_Dropdown>();
+        if (dropdown.options.Count == 0)
+        {
+            return;
+        }
         // Players are identified by name text, and every saved key below is built from this
         // string.
         GameController.selectedUser = dropdown.options[dropdown.value].text;
@@ -921,7 +925,7 @@ public class UIController : MonoBehaviour
         // step.
         parent1Input.text = "";
         parent2Input.text = "";
-        parent2Input.interactable = false;
+        parent2Input.enabled = false;
         panelNewPlayerParents.SetActive(false);
         panelNewPlayerName.SetActive(true);
     }

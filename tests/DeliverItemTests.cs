@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -48,7 +49,7 @@ public class DeliverItemTests : PlayerTest
         Assert.Equal(1, Get<Animator>("tutorialHands").GetInteger("Step"));
         Run("drag Metal DeliverItemLevel");
         Assert.Equal("Saw", Asked);
-        Assert.Contains("♪ tutorialAudios[0]", Output);
+        Assert.Contains("♪ tutorialAudios[1]", Output);
         Run("wait 2.6");
         Assert.Equal(2, Get<Animator>("tutorialHands").GetInteger("Step"));
         Run("drag Saw DeliverItemLevel", "wait 2.6");
@@ -60,6 +61,7 @@ public class DeliverItemTests : PlayerTest
     [Fact]
     public void AWrongDeliveryHidesTheItemCountsAnErrorAndUsesUpARequestTheLastOneEndingTheLevel()
     {
+        ScoreManager.amountCoins = 1000;
         StartLevel("PanelSelectLevelFeedingAnimals", "ButtonFeedingAnimals", 1);
         Run("drag Vegetable DeliverItemLevel", "wait 3.6");
         for (int request = 1; request <= 2; request++)
@@ -75,6 +77,7 @@ public class DeliverItemTests : PlayerTest
         Assert.Equal(2, ScoreManager.score);
         Assert.True(Shown("endPanel"));
         Assert.Equal(50, PlayerPrefs.GetInt("Players.PhaseProgress.Ana.FeedingAnimals.Level1.Partida1"));
+        Assert.Equal("1010", Get<TMP_Text>("endPanelCoinText").text);
     }
 
     [Fact]

@@ -60,5 +60,9 @@ public class SheepTests : PlayerTest
         Run($"press {At(highlighted[0])}", $"press {At(highlighted[1])}", "wait 0.2");
         Assert.Equal(0, ScoreManager.score);
         Assert.Equal(16, Kind("Sheep1").Length + Kind("Sheep2").Length + Kind("Sheep3").Length);
+
+        first = Kind("Sheep1")[0];
+        Run($"press {At(first)}", $"press {At(Kind("Sheep2")[0])}", "wait 0.5", $"press {At(first)}", "wait 2.1");
+        Assert.Equal(2, Kind("Sheep1").Count(s => s.GetComponent<Sheep>().bSelected));
     }
 }
