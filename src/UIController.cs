@@ -326,21 +326,20 @@ public class UIController : MonoBehaviour
 
 
     /// <summary>
-    /// All checks must pass to save; any failure falls through to the same error audio. The first
-    /// field is parsed as the age even though its variable is named timeInput.
+    /// All checks must pass to save; any failure falls through to the same error audio.
     /// </summary>
     public void ButtonSaveNewPlayer()
     {
         TMP_InputField[] inputFields = panelNewPlayerInfo.GetComponentsInChildren<TMP_InputField>();
         Toggle toggle = panelNewPlayerInfo.GetComponentInChildren<Toggle>();
         TMP_Dropdown dropdown = panelNewPlayerInfo.GetComponentInChildren<TMP_Dropdown>();
-        string timeInput = inputFields[0].text.ToString();
-        string discInput = inputFields[1].text.ToString();
+        string ageInput = inputFields[0].text.ToString();
+        string cityInput = inputFields[1].text.ToString();
          
         int age;
-        if(int.TryParse(timeInput, out age))
+        if(int.TryParse(ageInput, out age))
         {
-            if (discInput != "")
+            if (cityInput != "")
             {
                 // With the toggle on, a non-placeholder entry is required; with it off, the
                 // dropdown is ignored.
@@ -356,7 +355,7 @@ public class UIController : MonoBehaviour
                     string cls = toggle.isOn ? dropdown.options[dropdown.value].text : "";
                     panelNewPlayerInfo.gameObject.SetActive(false);
                     panelIntro.gameObject.SetActive(true);
-                    SavePref.SaveUser(name, parent1, parent2, therapistIndex, isInCLS, cls, age, discInput);
+                    SavePref.SaveUser(name, parent1, parent2, therapistIndex, isInCLS, cls, age, cityInput);
                     GameController.selectedUser = name;
                     // Coins start at zero under a key built from the name, so two players with the
                     // same name share one key.
@@ -903,9 +902,9 @@ public class UIController : MonoBehaviour
         }
 
         // With permission off, every log button is hidden.
-        foreach (var teste in logButtons)
+        foreach (var logButton in logButtons)
         {
-            teste.gameObject.SetActive(activePermission);
+            logButton.gameObject.SetActive(activePermission);
         }
     }
 
