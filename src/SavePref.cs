@@ -55,11 +55,11 @@ public class SavePref : MonoBehaviour
     /// therapists with the same name share those two values.
     /// </summary>
     public static void SaveTherapist(string name, string speciality, string email) {
-        int playerLastIndex = PlayerPrefs.HasKey("Therapists.length") ? PlayerPrefs.GetInt("Therapists.length") : 0;
-        PlayerPrefs.SetString("Therapist" + playerLastIndex, name);
+        int therapistLastIndex = PlayerPrefs.HasKey("Therapists.length") ? PlayerPrefs.GetInt("Therapists.length") : 0;
+        PlayerPrefs.SetString("Therapist" + therapistLastIndex, name);
         PlayerPrefs.SetString("Therapists.speciality" + name, speciality);
         PlayerPrefs.SetString("Therapists.email" + name, email);
-        PlayerPrefs.SetInt("Therapists.length", ++playerLastIndex);
+        PlayerPrefs.SetInt("Therapists.length", ++therapistLastIndex);
 
     }
 
@@ -76,9 +76,9 @@ public class SavePref : MonoBehaviour
     }
 
     public static string[] GetTherapists() {
-        int playerLastIndex = PlayerPrefs.GetInt("Therapists.length");
-        string[] allTherapists = new string[playerLastIndex];
-        for (int i = 0; i < playerLastIndex; i++) {
+        int therapistLastIndex = PlayerPrefs.GetInt("Therapists.length");
+        string[] allTherapists = new string[therapistLastIndex];
+        for (int i = 0; i < therapistLastIndex; i++) {
             allTherapists[i] = PlayerPrefs.GetString("Therapist" + i);
         }
         return allTherapists;
