@@ -238,7 +238,7 @@ public class SavePref : MonoBehaviour
         for (int ind = 1; ind <= levelQty; ind++) {
             k = k + PlayerPrefs.GetInt("Players." + gameName + ind + "." + userName);
         }
-        return ((double) k / (double) levelQty);
+        return ((double) k / levelQty);
     }
 
     /// <summary>
